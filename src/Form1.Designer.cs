@@ -47,6 +47,7 @@ namespace RsFree2 {
             // 
             // txtLinks
             // 
+            this.txtLinks.AcceptsReturn = true;
             this.txtLinks.Location = new System.Drawing.Point(12, 12);
             this.txtLinks.Multiline = true;
             this.txtLinks.Name = "txtLinks";

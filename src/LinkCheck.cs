@@ -51,6 +51,8 @@ namespace RsFree2
             Stream s = response.GetResponseStream();
             StreamReader sr = new StreamReader(s);
             string source = sr.ReadToEnd();
+            // Each response is closed, or Mono holds its connection and the third request waits.
+            response.Close();
             string[] splitt = source.Split('\n');
             // The last element after splitting is skipped because the reply ends with a newline.
             for (int i = 0; i < splitt.Length-1; i++) {

@@ -112,6 +112,8 @@ namespace RsFree2 {
             Stream s = response.GetResponseStream();
             StreamReader sr = new StreamReader(s);
             theSource = sr.ReadToEnd();
+            // Each response is closed, or Mono holds its connection and the third request waits.
+            response.Close();
             theIndex = theSource.IndexOf("http://rs");
             startOfLink = theSource.Substring(theIndex);
             link = startOfLink.Substring(0, startOfLink.IndexOf("\""));
@@ -131,6 +133,7 @@ namespace RsFree2 {
             s = response.GetResponseStream();
             sr = new StreamReader(s);
             theSource = sr.ReadToEnd();
+            response.Close();
         }
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             theIndex = theSource.IndexOf("http://rs");
