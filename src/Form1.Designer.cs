@@ -27,6 +27,7 @@ namespace RsFree2 {
             this.txtLinks = new System.Windows.Forms.TextBox();
             this.btnCheck = new System.Windows.Forms.Button();
             this.btnDownload = new System.Windows.Forms.Button();
+            this.btnPause = new System.Windows.Forms.Button();
             this.ckShutdown = new System.Windows.Forms.CheckBox();
             this.dgFiles = new System.Windows.Forms.DataGridView();
             this.colFile = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -73,6 +74,15 @@ namespace RsFree2 {
             this.btnDownload.TabIndex = 2;
             this.btnDownload.Text = "Download";
             this.btnDownload.Click += new System.EventHandler(this.btnDownload_Click);
+            // 
+            // btnPause
+            // 
+            this.btnPause.Location = new System.Drawing.Point(204, 118);
+            this.btnPause.Name = "btnPause";
+            this.btnPause.Size = new System.Drawing.Size(90, 25);
+            this.btnPause.TabIndex = 3;
+            this.btnPause.Text = "Pause";
+            this.btnPause.Click += new System.EventHandler(this.btnPause_Click);
             // 
             // ckShutdown
             // 
@@ -186,6 +196,7 @@ namespace RsFree2 {
             this.Controls.Add(this.txtLinks);
             this.Controls.Add(this.btnCheck);
             this.Controls.Add(this.btnDownload);
+            this.Controls.Add(this.btnPause);
             this.Controls.Add(this.ckShutdown);
             this.Controls.Add(this.dgFiles);
             this.Controls.Add(this.label1);
@@ -209,6 +220,7 @@ namespace RsFree2 {
         private System.Windows.Forms.TextBox txtLinks;
         private System.Windows.Forms.Button btnCheck;
         private System.Windows.Forms.Button btnDownload;
+        private System.Windows.Forms.Button btnPause;
         private System.Windows.Forms.CheckBox ckShutdown;
         private System.Windows.Forms.DataGridView dgFiles;
         private System.Windows.Forms.DataGridViewTextBoxColumn colFile;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 namespace RsFree2 {
     public partial class Form1 : Form {
         private ArrayList details = new ArrayList();
+        private Transfer transfer;
 
         public Form1() {
             InitializeComponent();
@@ -16,6 +17,7 @@ namespace RsFree2 {
         private void btnCheck_Click(object sender, EventArgs e) {
             details.Clear();
             dgFiles.Rows.Clear();
+            transfer = null;
             foreach (string line in txtLinks.Lines) {
                 // A link reads http://<host>/files/<id>/<name>; any other line is passed over.
                 string[] parts = line.Trim().Split('/');
@@ -30,9 +32,14 @@ namespace RsFree2 {
         private void btnDownload_Click(object sender, EventArgs e) {
             // Download stays off while the list runs, so beginDownload never runs twice at once.
             btnDownload.Enabled = false;
-            Transfer transfer = new Transfer(details, ref dgFiles, ref progDownload, ref lblSpeed, ref lblSize,
-                                             ref lblFilename, ref txtDownloadTo, ref nIcon, ref ckShutdown);
+            // After a pause the same Transfer carries on.
+            if (transfer == null) transfer = new Transfer(details, ref dgFiles, ref progDownload, ref lblSpeed, ref lblSize,
+                                                          ref lblFilename, ref txtDownloadTo, ref nIcon, ref ckShutdown);
             transfer.beginDownload();
+        }
+
+        private void btnPause_Click(object sender, EventArgs e) {
+            if (transfer != null && transfer.pauseDownload()) btnDownload.Enabled = true;
         }
     }
 }

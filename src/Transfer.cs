@@ -38,6 +38,7 @@ namespace RsFree2 {
         private int waitTime = 0;
         private NotifyIcon nIcon;
         private CheckBox ckShutdown;
+        private bool paused = false;
 
         /// <summary>
         /// The controls are kept by reference so later ticks and callbacks write straight into the
@@ -76,6 +77,7 @@ namespace RsFree2 {
         /// status text, [6] expected MD5.
         /// </summary>
         public void beginDownload() {
+            paused = false;
             string[] temp = details[currentDownloadIndex] as string[];
             link = "http://rapidshare.com/files/" + temp[0] + "/" + temp[1];
             size = Convert.ToInt32(temp[2]);
@@ -88,18 +90,19 @@ namespace RsFree2 {
             if (status == "OK") {
                 getLink();
                 filenameValue.Text = temp[1];
-                // Integer division happens before rounding, e.g. 1500000/1024 gives 1464 KB.
-                sizeValue.Text = "0/" + Math.Round(Convert.ToDouble(size/1024)) + " KB";
+                // Rounded to whole KB, e.g. 1500000 bytes give 1465 KB.
+                sizeValue.Text = "0/" + Math.Round(Convert.ToDouble(size)/1024) + " KB";
             } else {
                 // Entries whose status is not "OK" are skipped by recursing to the next one until
-                // the list ends.
-                if (currentDownloadIndex != details.Count) beginDownload();
+                // the list ends, which finishes it.
+                if (currentDownloadIndex != details.Count) beginDownload(); else finishedDownload();
             }
         }
 
         private void getLink() {
             update("Acquiring Link..");
-            bgw.RunWorkerAsync();
+            // After a pause the request of the same entry may still run; its result is taken.
+            if (!bgw.IsBusy) bgw.RunWorkerAsync();
         }
 
         /// <summary>
@@ -136,6 +139,7 @@ namespace RsFree2 {
             response.Close();
         }
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            if (paused) return;
             theIndex = theSource.IndexOf("http://rs");
             if (theIndex == -1){
                 twoMinWait.Start();
@@ -196,13 +200,14 @@ namespace RsFree2 {
         }
 
         private void download_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e) {
+            if (paused) return;
             // Integer division gives whole KB per second, with 1 added to both parts so the first
             // callback does not divide by zero; e.g. 500000 bytes after 9 s gives 501/10 = 50.
             float downloadSpeed = (e.BytesReceived / 1000 + 1) / (downloadTime + 1);  //to avoid divide by 0
             update("Downloading... " + e.ProgressPercentage + "%");
             prog.Value = e.ProgressPercentage;
             speedLbl.Text = downloadSpeed + " KBps";
-            sizeValue.Text = (Math.Round(Convert.ToDouble(e.BytesReceived/1024))) + "/" + (Math.Round(Convert.ToDouble(size/1024))) + " KB";
+            sizeValue.Text = (Math.Round(Convert.ToDouble(e.BytesReceived)/1024)) + "/" + (Math.Round(Convert.ToDouble(size)/1024)) + " KB";
         }
 
         private void downloadSpeedWait_Tick(object sender, EventArgs e) {
@@ -210,6 +215,8 @@ namespace RsFree2 {
         }
 
         private void download_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e) {
+            // A paused or cancelled transfer is not checked; the entry begins anew.
+            if (paused || e.Cancelled) return;
             update("Downloaded");
             prog.Value = 0;
             speedLbl.Text = "N/A";
@@ -253,8 +260,27 @@ namespace RsFree2 {
             }
         }
 
-        public void pauseDownload() {
-
+        /// <summary>
+        /// Stops whatever runs and tells whether anything did; the next beginDownload begins the
+        /// entry in hand anew, or the next one when the wait between files was running.
+        /// </summary>
+        public bool pauseDownload() {
+            if (paused || !(bgw.IsBusy || twoMinWait.Enabled || theTimeWait.Enabled || download.IsBusy || inBetweenWait.Enabled)) return false;
+            paused = true;
+            if (inBetweenWait.Enabled) {
+                dataGrid.Rows[currentDownloadIndex].Cells[2].Value = "Paused";
+            } else {
+                update("Paused");
+                currentDownloadIndex--;
+            }
+            twoMinWait.Stop();
+            theTimeWait.Stop();
+            inBetweenWait.Stop();
+            downloadSpeedWait.Stop();
+            counter = 0;
+            downloadTime = 0;
+            download.CancelAsync();
+            return true;
         }
         
         public void finishedDownload() {

@@ -103,17 +103,34 @@ namespace RsFree2 {
             string log = Path.Combine(root, "shutdown.log");
             Environment.SetEnvironmentVariable("SHUTDOWN_LOG", log);
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            start(0, "http://filehost/files/1/big.bin", "http://filehost/files/3/dead.bin", "http://filehost/files/2/small.bin");
+            start(0, "http://filehost/files/1/big.bin", "http://filehost/files/2/small.bin", "http://filehost/files/3/dead.bin");
             find<CheckBox>("ckShutdown").Checked = true;
             find<Button>("btnDownload").PerformClick();
             Assert.False(find<Button>("btnDownload").Enabled);
+            Assert.Equal("0/1465 KB", find<Label>("lblSize").Text);
             Assert.True(pump(60, delegate { return File.Exists(log); }));
             Assert.Equal("-s -f -t 0", File.ReadAllText(log).Trim());
             Assert.Equal("Done", cell(0, 2));
-            Assert.Equal("Done", cell(2, 2));
+            Assert.Equal("Done", cell(1, 2));
             Assert.Equal(big, File.ReadAllBytes(Path.Combine(root, "out/big.bin")));
             Assert.Equal(small, File.ReadAllBytes(Path.Combine(root, "out/small.bin")));
             Assert.False(File.Exists(Path.Combine(root, "out/dead.bin")));
+        }
+
+        [Fact]
+        public void pauseInTheCountdownStopsItAndDownloadBeginsTheEntryAnew() {
+            byte[] data = hostFile("1", "a.bin", 1000);
+            string saved = Path.Combine(root, "out/a.bin");
+            start(3, "http://filehost/files/1/a.bin");
+            find<Button>("btnPause").PerformClick();
+            find<Button>("btnDownload").PerformClick();
+            Assert.True(pump(10, delegate { return cell(0, 2).StartsWith("Downloading in"); }));
+            find<Button>("btnPause").PerformClick();
+            Assert.Equal("Paused", cell(0, 2));
+            Assert.False(pump(8, delegate { return cell(0, 2) != "Paused" || File.Exists(saved); }));
+            find<Button>("btnDownload").PerformClick();
+            Assert.True(pump(20, delegate { return cell(0, 2) == "Done"; }));
+            Assert.Equal(data, File.ReadAllBytes(saved));
         }
     }
 }
