@@ -20,8 +20,8 @@ namespace RsFree2
             this.details = details;
             this.dg = dg;
             // Links are checked in batches of at most 20, e.g. 45 entries give posts of 20, 20 and
-            // 5.
-            int amountPost = Convert.ToInt32(details.Count/20) + 1;
+            // 5, and 40 give two.
+            int amountPost = Convert.ToInt32((details.Count + 19)/20);
             for(int s = 0; s < amountPost; s++){
                 int postAmount = details.Count-(s*20);
                 if (postAmount > 20) postAmount = 20;

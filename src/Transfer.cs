@@ -140,7 +140,9 @@ namespace RsFree2 {
         }
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             if (paused) return;
-            theIndex = theSource.IndexOf("http://rs");
+            // A failed request leaves no link to take, so it waits and asks again as for a page
+            // without one.
+            theIndex = e.Error == null ? theSource.IndexOf("http://rs") : -1;
             if (theIndex == -1){
                 twoMinWait.Start();
             }else{
@@ -227,9 +229,13 @@ namespace RsFree2 {
             downloadTime = 0;
 
             update("Checking MD5 Hash..");
+            // A failed transfer is fetched again, as is a file whose hash does not match.
             // MD5Hasher returns uppercase hex with no dashes, so the expected value must use the
             // same form to match.
-            if (MD5Hasher(localFilePath()) != md5){
+            if (e.Error != null){
+                update("Download Failed, re-downloading..");
+                currentDownloadIndex--;
+            }else if (MD5Hasher(localFilePath()) != md5){
                 update("Incorrect MD5 Hash, re-downloading..");
                 // Stepping the index back makes the next beginDownload fetch the same entry again.
                 currentDownloadIndex--;

@@ -25,6 +25,8 @@ class Handler(BaseHTTPRequestHandler):
         # One line per file: id,name,size,server id,status,short host,MD5.
         ids = query.get("files", [""])[0].split(",")
         names = query.get("filenames", [""])[0].split(",")
+        if ids == [""]:
+            return b"ERROR: No files given.\n"
         lines = ""
         for id, name in zip(ids, names):
             if not id:
@@ -43,10 +45,10 @@ class Handler(BaseHTTPRequestHandler):
         if "sub=checkfiles_v1" in url.query:
             return self.send(self.check(parse_qs(url.query)), "text/plain")
         parts = unquote(url.path).split("/")
+        path = self.path_of(parts[2], parts[3])
+        if not os.path.isfile(path):
+            return self.send_error(404)
         if url.hostname.startswith("rs"):
-            path = self.path_of(parts[2], parts[3])
-            if not os.path.isfile(path):
-                return self.send_error(404)
             with open(path, "rb") as f:
                 return self.send(f.read(), "application/octet-stream")
         self.send(('<form action="http://rs1.%s%s" method="post">' % (url.hostname, url.path)).encode())

@@ -81,18 +81,15 @@ namespace RsFree2 {
         [Fact]
         public void checkLinksGivesEveryRowItsStatusInBatchesOfTwenty() {
             hostFile("1", "a.bin", 10);
-            string[] links = new string[23];
-            for (int i = 0; i < 20; i++) links[i] = "http://filehost/files/1/a.bin";
+            string[] links = new string[41];
+            for (int i = 0; i < 41; i++) links[i] = "http://filehost/files/1/a.bin";
             links[20] = "";
             links[21] = "http://filehost/files/9/gone.bin";
-            links[22] = "http://filehost/files/1/a.bin";
             start(0, links);
             DataGridView grid = find<DataGridView>("dgFiles");
-            Assert.Equal(22, grid.Rows.Count);
-            for (int i = 0; i < 20; i++) Assert.Equal("OK", cell(i, 1));
-            Assert.Equal("File Not Found", cell(20, 1));
+            Assert.Equal(40, grid.Rows.Count);
+            for (int i = 0; i < 40; i++) Assert.Equal(i == 20 ? "File Not Found" : "OK", cell(i, 1));
             Assert.Equal(System.Drawing.Color.Red, grid.Rows[20].Cells[1].Style.BackColor);
-            Assert.Equal("OK", cell(21, 1));
             Assert.True(find<Button>("btnDownload").Enabled);
         }
 
@@ -115,6 +112,18 @@ namespace RsFree2 {
             Assert.Equal(big, File.ReadAllBytes(Path.Combine(root, "out/big.bin")));
             Assert.Equal(small, File.ReadAllBytes(Path.Combine(root, "out/small.bin")));
             Assert.False(File.Exists(Path.Combine(root, "out/dead.bin")));
+        }
+
+        [Fact]
+        public void aFailedTransferIsFetchedAgainAndAFailedLinkRequestWaits() {
+            hostFile("1", "a.bin", 1000);
+            start(0, "http://filehost/files/1/a.bin");
+            find<Button>("btnDownload").PerformClick();
+            Assert.True(pump(10, delegate { return cell(0, 2).StartsWith("Downloading in"); }));
+            File.Delete(Path.Combine(root, "files/1/a.bin"));
+            Assert.True(pump(10, delegate { return cell(0, 2) == "Download Failed, re-downloading.."; }));
+            Assert.True(pump(20, delegate { return cell(0, 2).StartsWith("Server Busy"); }));
+            find<Button>("btnPause").PerformClick();
         }
 
         [Fact]
