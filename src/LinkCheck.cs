@@ -21,7 +21,7 @@ namespace RsFree2
             this.dg = dg;
             // Links are checked in batches of at most 20, e.g. 45 entries give posts of 20, 20 and
             // 5, and 40 give two.
-            int amountPost = Convert.ToInt32((details.Count + 19)/20);
+            int amountPost = (details.Count + 19)/20;
             for(int s = 0; s < amountPost; s++){
                 int postAmount = details.Count-(s*20);
                 if (postAmount > 20) postAmount = 20;
